@@ -164,7 +164,7 @@ public class BodyAnimation : MonoBehaviour
         _dwarfOutfitter.GetHealEffectAnimator().Play("Idle", 0);
     }
 
-    public void RotateArms(float targetAngle, float targetTime, bool resetRotation)
+    public void RotateArms(float targetAngle, float targetTime, bool resetRotation = false)
     {
         _targetTime = targetTime;
         _targetAngle = targetAngle;

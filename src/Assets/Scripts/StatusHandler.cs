@@ -16,7 +16,11 @@ public class StatusHandler : ScriptableObject
         Bleeding,
         Frozen,
         Shocked,
-        Poisoned        
+        Poisoned,
+        Stun,
+        ReducedMovespeed,
+        Chilled,
+        Staggered
     }
 
     public enum Buff

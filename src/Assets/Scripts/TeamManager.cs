@@ -168,7 +168,7 @@ public class TeamManager : MonoBehaviour
 	}
 
 	// Find the frontline dwarf
-	public DwarfCombat FindFrontline(bool grounded)
+	public DwarfCombat FindFrontline(bool grounded = false)
 	{
 		DwarfCombat frontlineDwarf = null;
 		float combatZone = 100000;

@@ -47,7 +47,7 @@ public class MeleeCombat : ScriptableObject
 
         if (_dwarfStats.specialItems.Contains("Poison Blade"))
         {
-            attackEffects.debuffs.Add(StatusHandler.Debuff.Poison, new List<float> {0.5f, 10});
+            attackEffects.debuffs.Add(StatusHandler.Debuff.Poisoned, new List<float> {0.5f, 10});
         }
 
         if (_dwarfStats.specialItems.Contains("Bleeding Blade"))

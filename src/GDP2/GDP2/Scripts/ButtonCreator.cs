@@ -239,7 +239,7 @@ public class ButtonCreator : MonoBehaviour
         uIBuy.CheckHover();
     }
 
-    private Dwarf CreateDwarf()
+    public static Dwarf CreateDwarf()
     {
         Dictionary<string, int> createStats = new Dictionary<string, int>
         {

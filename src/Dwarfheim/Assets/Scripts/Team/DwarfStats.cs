@@ -389,7 +389,7 @@ public class DwarfStats : MonoBehaviour
         }
         return 0f;
     }
-    public float getAttackSpeed(StatusHandler status)
+    public float getAttackSpeed(StatusHandler status = null)
     {
         float speed = 100f / (attackSpeed + dexterity);
         if(status != null)

@@ -1,0 +1,136 @@
+// The player's side of the start (not part of the game): finds the objects named in a command, hands them the clicks,
+// pointer and keys, lets game time pass and prints the visible texts that changed, as "[ObjectName] text".
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Player
+{
+    public bool quit;
+    private readonly TextWriter output;
+    private readonly Dictionary<TMP_Text, string> shown = new Dictionary<TMP_Text, string>(ReferenceEqualityComparer.Instance);
+
+    public Player(TextWriter output)
+    {
+        this.output = output;
+    }
+
+    // Runs one command line, then a frame so that what it started shows.
+    public void Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        string argument = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "click": Click(Find(argument)); break;
+            case "hover": Hover(Find(argument)); break;
+            case "leave": Send<IPointerExitHandler>(Find(argument), h => h.OnPointerExit(new PointerEventData())); break;
+            case "type": Type(argument); break;
+            case "key": Input.Press(Enum.Parse<KeyCode>(argument)); break;
+            case "wait": Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); return;
+            case "screen": Screen(); return;
+            case "quit": quit = true; return;
+            default: output.WriteLine("unknown command: " + words[0]); return;
+        }
+        Engine.Frame();
+        PrintChanges();
+        quit |= Application.quitRequested;
+    }
+
+    // The active object with that name, or that path of names ("Parent/Child").
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (GameObject gameObject in Engine.Objects.Where(o => o.activeInHierarchy && o.name == names[^1]))
+        {
+            Transform parent = gameObject.transform.parent;
+            int i = names.Length - 2;
+            while (i >= 0 && parent != null)
+            {
+                if (parent.name == names[i]) i--;
+                parent = parent.parent;
+            }
+            if (i < 0) return gameObject;
+        }
+        throw new ArgumentException("no active object named " + path);
+    }
+
+    private static void Send<T>(GameObject target, Action<T> send)
+    {
+        foreach (T handler in target.GetComponents<T>()) send(handler);
+    }
+
+    private static void Click(GameObject target)
+    {
+        Input.mousePosition = target.transform.position;
+        Button button = target.GetComponent<Button>();
+        if (button != null) button.onClick.Invoke();
+        Send<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData()));
+    }
+
+    private static void Hover(GameObject target)
+    {
+        Input.mousePosition = target.transform.position;
+        Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(new PointerEventData()));
+    }
+
+    // Types the text into the input field and confirms it.
+    private static void Type(string argument)
+    {
+        string[] words = argument.Split(' ', 2);
+        Find(words[0]).GetComponent<InputField>().EndEdit(words.Length > 1 ? words[1] : "");
+    }
+
+    private void Wait(float seconds)
+    {
+        for (int frames = (int)Math.Round(seconds / Time.fixedDeltaTime); frames > 0 && !Application.quitRequested; frames--)
+        {
+            Engine.Frame();
+            PrintChanges();
+        }
+        quit |= Application.quitRequested;
+    }
+
+    private static IEnumerable<TMP_Text> VisibleTexts()
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy)
+            .SelectMany(o => o.GetComponents<TMP_Text>())
+            .Where(t => t.enabled && !string.IsNullOrEmpty(t.text));
+    }
+
+    private void Screen()
+    {
+        foreach (TMP_Text text in VisibleTexts())
+        {
+            Print(text);
+        }
+    }
+
+    // The text as the screen shows it: rich text tags are not shown.
+    private void Print(TMP_Text text)
+    {
+        output.WriteLine("[" + text.name + "] " + Regex.Replace(text.text, "<[^>]*>", "").Replace("\r", ""));
+    }
+
+    // Prints the visible texts that are new or changed since the last look.
+    public void PrintChanges()
+    {
+        List<TMP_Text> visible = VisibleTexts().ToList();
+        foreach (TMP_Text text in visible)
+        {
+            if (!shown.TryGetValue(text, out string before) || before != text.text)
+            {
+                Print(text);
+            }
+        }
+        shown.Clear();
+        foreach (TMP_Text text in visible) shown[text] = text.text;
+    }
+}

@@ -1,0 +1,6 @@
+public static class Prefabs
+{
+    public static void Register()
+    {
+    }
+}

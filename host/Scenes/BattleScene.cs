@@ -1,0 +1,6 @@
+public static class BattleScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class CampScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class DropPreviewScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class GuideScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class InventoryScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class MenuScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class ResultsScene
+{
+    public static void Build()
+    {
+    }
+}
