@@ -168,7 +168,7 @@ public class EnemyDatabase : MonoBehaviour
 			CreateOrc(9, 1, "War Orc", 25, CreateStats(30, 0, 0, 6, 6), "Pike", "Reinforced Shield", "Helmet of War", "Shoulders of War"),
 			CreateOrc(10, 2, "Thunder Shaman Orc", 30, CreateStats(15, 5, 10, 0, 3), "Orcish Staff of Thunder", "Shamanic Mask", "Shamanic Shoulders"),
 			CreateOrc(11, 3, "Black Mage Orc", 30, CreateStats(15, 5, 10, 0, 3), "Orcish Staff of Fire", "Black Mage Hood", "Black Mage Shoulders"),
-			CreateOrc(12, 4, "Elite Orc", 150, CreateStats(40, 0, 0, 8, 12), "Elite Dagger", "Elite Dirk", "Elite Helmet", "Elite Shoulders"),
+			CreateOrc(12, 4, "Elite Orc", 150, CreateStats(20, 0, 0, 5, 5), "Elite Dagger", "Elite Dirk", "Elite Helmet", "Elite Shoulders"),
 		};
 	}
 }
