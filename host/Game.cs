@@ -28,5 +28,6 @@ public static class Game
         SceneManager.Register(6, GuideScene.Build);
         SceneManager.LoadScene(scene);
         Engine.Frame();
+        Engine.Frame();
     }
 }

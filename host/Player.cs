@@ -39,6 +39,8 @@ public class Player
             case "quit": quit = true; return;
             default: output.WriteLine("unknown command: " + words[0]); return;
         }
+        // A scene loaded at the end of the first frame starts in the second.
+        Engine.Frame();
         Engine.Frame();
         PrintChanges();
         quit |= Application.quitRequested;
