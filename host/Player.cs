@@ -27,7 +27,19 @@ public class Player
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#")) return;
         string argument = words.Length > 1 ? words[1] : "";
-        switch (words[0])
+        try
+        {
+            Command(words[0], argument);
+        }
+        catch (Exception exception) when (exception is ArgumentException || exception is FormatException)
+        {
+            output.WriteLine(exception.Message);
+        }
+    }
+
+    private void Command(string command, string argument)
+    {
+        switch (command)
         {
             case "click": Click(Find(argument)); break;
             case "hover": Hover(Find(argument)); break;
@@ -37,7 +49,7 @@ public class Player
             case "wait": Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); return;
             case "screen": Screen(); return;
             case "quit": quit = true; return;
-            default: output.WriteLine("unknown command: " + words[0]); return;
+            default: throw new ArgumentException("unknown command: " + command);
         }
         // A scene loaded at the end of the first frame starts in the second.
         Engine.Frame();
