@@ -241,7 +241,8 @@ namespace UnityEngine
         {
             for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsInitOnly && (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsInitOnly && !typeof(IDictionary).IsAssignableFrom(f.FieldType) // Unity doesn't serialize dictionaries
+                        && (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 
