@@ -85,7 +85,7 @@ public class EnemyDatabase : MonoBehaviour
 		return GetOrcForLevel("Black Mage Orc", level);
 	}
 
-	// stats grow by a twentieth of the base per level, the bounty by a tenth
+	// stats are half the base at level 1 and grow by a twentieth of it per level, the bounty by a tenth
 	private Dwarf GetOrcForLevel(string orcName, int level)
 	{
 		var orc = new Dwarf(orcs.Find(template => template.name == orcName));
@@ -94,7 +94,7 @@ public class EnemyDatabase : MonoBehaviour
 		{
 			if (key == "Speed" || key == "Weight") continue; // rolled for each orc
 
-			orc.stats[key] += orc.stats[key] * (level - 1) / 20;
+			orc.stats[key] = orc.stats[key] * (level + 9) / 20;
 		}
 		orc.bounty += orc.bounty * (level - 1) / 10;
 
