@@ -27,7 +27,5 @@ public static class Game
         SceneManager.Register(5, DropPreviewScene.Build);
         SceneManager.Register(6, GuideScene.Build);
         SceneManager.LoadScene(scene);
-        Engine.Frame();
-        Engine.Frame();
     }
 }

@@ -51,9 +51,12 @@ public class Player
             case "quit": quit = true; return;
             default: throw new ArgumentException("unknown command: " + command);
         }
-        // A scene loaded at the end of the first frame starts in the second.
-        Engine.Frame();
-        Engine.Frame();
+        // A few frames, so that what the command started has settled: a scene loaded at the end of the first
+        // frame starts in the second, and some scripts update their texts a frame or two later.
+        for (int frame = 0; frame < 5; frame++)
+        {
+            Engine.Frame();
+        }
         PrintChanges();
         quit |= Application.quitRequested;
     }
@@ -134,7 +137,7 @@ public class Player
     }
 
     // Prints the visible texts that are new or changed since the last look.
-    public void PrintChanges()
+    private void PrintChanges()
     {
         List<TMP_Text> visible = VisibleTexts().ToList();
         foreach (TMP_Text text in visible)

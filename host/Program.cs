@@ -17,7 +17,7 @@ public static class Program
 
         Player player = new Player(Console.Out);
         Game.Start(scene);
-        player.PrintChanges();
+        player.Run("wait 0.1");
         string line;
         while (!player.quit && (line = input.ReadLine()) != null)
         {

@@ -31,7 +31,7 @@ public class Play
         Application.quitRequested = false;
         Player = new Player(Screen);
         Game.Start(scene);
-        Player.PrintChanges();
+        Player.Run("wait 0.1");
     }
 
     // Runs the commands and returns what the screen printed for them.
