@@ -36,4 +36,13 @@ public static class Ui
         button.onClick.AddListener(onClick);
         return button;
     }
+
+    // The images of a dwarf's picture, named as DetailsDwarfBase, DwarfItem, UIRecruit and UIEnemy look them up.
+    public static void DwarfParts(Transform parent)
+    {
+        foreach (string part in new[] { "Offhand", "WeaponOffhand", "Body", "Face", "Helmet", "Mainhand", "WeaponMainhand", "Shoulders", "Shield" })
+        {
+            Image(part, parent);
+        }
+    }
 }

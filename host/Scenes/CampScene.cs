@@ -39,7 +39,7 @@ public static class CampScene
             Ui.Text("ItemCost" + i, option.uIBuy.transform);
 
             option.uIRecruit = Ui.Object("Recruit" + i, button.transform).AddComponent<UIRecruit>();
-            DwarfImages(option.uIRecruit.transform);
+            Ui.DwarfParts(option.uIRecruit.transform);
             Ui.Text("RecruitCostText" + i, Ui.Image("RecruitCost" + i, option.uIRecruit.transform).transform);
             button.transform.position = new Vector3(300 * i, 0, 0); // apart, so that only the hovered option counts
             options[i - 1] = button.gameObject;
@@ -62,18 +62,9 @@ public static class CampScene
     {
         GameObject orc = Engine.NewPrefab("Orc" + option);
         orc.AddComponent<UIEnemy>();
-        DwarfImages(orc.transform);
+        Ui.DwarfParts(orc.transform);
         Ui.Text("OrcCount" + option, orc.transform);
         return orc;
-    }
-
-    // The images UIRecruit and UIEnemy fill by their names.
-    static void DwarfImages(Transform parent)
-    {
-        foreach (string name in new[] { "Body", "Face", "Helmet", "Shoulders", "Mainhand", "WeaponMainhand", "Offhand", "WeaponOffhand", "Shield" })
-        {
-            Ui.Image(name, parent);
-        }
     }
 
     static GameObject Tooltip(string name, Transform canvas)

@@ -55,14 +55,11 @@ public static class InventoryScene
         return slot;
     }
 
-    // The picture of a dwarf: an Image for each part DetailsDwarfBase matches by name.
+    // The picture of a dwarf.
     private static DetailsDwarfBase Picture(Transform parent)
     {
         GameObject picture = Ui.Object("Picture", parent);
-        foreach (string part in new[] { "Body", "Face", "Helmet", "Mainhand", "WeaponMainhand", "Offhand", "WeaponOffhand", "Shoulders", "Shield" })
-        {
-            Ui.Image(part, picture.transform);
-        }
+        Ui.DwarfParts(picture.transform);
         return picture.AddComponent<DetailsDwarfBase>();
     }
 

@@ -32,16 +32,13 @@ public static class ResultsScene
         Ui.Button("OK", canvas.transform, "OK", buttons.OkButton);
     }
 
-    // A dwarf's panel: its picture (images named as DwarfItem looks them up), two artifact images and its stat bars.
+    // A dwarf's panel: its picture, two artifact images and its stat bars.
     private static GameObject DwarfPanelPrefab()
     {
         GameObject prefab = Engine.NewPrefab("DwarfPanel");
         DwarfItem dwarfItem = Ui.Object("Dwarf", prefab.transform).AddComponent<DwarfItem>();
         prefab.AddComponent<DwarfPanel>().dwarfItem = dwarfItem;
-        foreach (string part in new[] { "Offhand", "WeaponOffhand", "Body", "Face", "Helmet", "Mainhand", "WeaponMainhand", "Shoulders", "Shield" })
-        {
-            Ui.Image(part, dwarfItem.transform);
-        }
+        Ui.DwarfParts(dwarfItem.transform);
         dwarfItem.artifactImage1 = Ui.Image("Artifact1", dwarfItem.transform);
         dwarfItem.artifactImage2 = Ui.Image("Artifact2", dwarfItem.transform);
         // Shown by DwarfItem for the artifacts used in the battle.
