@@ -61,10 +61,12 @@ public class Player
         quit |= Application.quitRequested;
     }
 
-    // The active object with that name, or that path of names ("Parent/Child").
+    // The active object with that name, or that path of names ("Parent/Child"); "#N" picks the Nth of the same name.
     public static GameObject Find(string path)
     {
-        string[] names = path.Split('/');
+        string[] numbered = path.Split('#');
+        int skip = numbered.Length > 1 ? int.Parse(numbered[1]) - 1 : 0;
+        string[] names = numbered[0].Split('/');
         foreach (GameObject gameObject in Engine.Objects.Where(o => o.activeInHierarchy && o.name == names[^1]))
         {
             Transform parent = gameObject.transform.parent;
@@ -74,7 +76,7 @@ public class Player
                 if (parent.name == names[i]) i--;
                 parent = parent.parent;
             }
-            if (i < 0) return gameObject;
+            if (i < 0 && skip-- == 0) return gameObject;
         }
         throw new ArgumentException("no active object named " + path);
     }

@@ -78,6 +78,7 @@ public class ResultsTests
         printed = play.Run("hover DwarfPanel(Clone)");
         Assert.Contains("[TooltipStatsText] " + dwarfs[0].name + " (Revived)", printed);
         Assert.Contains("Damage Dealt: 10\nDamage Received: 4\nHealing Done: 0\nKills: 1\n\nLevel: 1 (+0)\nExp: 0/5", printed);
+        Assert.Contains("[TooltipStatsText] " + dwarfs[1].name, play.Run("hover DwarfPanel(Clone)#2"));
         play.Run("leave DwarfPanel(Clone)");
         Assert.False(Player.Find("Canvas").transform.Find("TooltipStats").gameObject.activeSelf);
 
