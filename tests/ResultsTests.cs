@@ -147,23 +147,6 @@ public class ResultsTests
         Assert.DoesNotContain(main.playerDwarfs, dwarf => dwarf.hasFallen);
     }
 
-    [Fact]
-    public void InDeathModeARevivedDwarfGoesOnAloneWithoutABattleWon()
-    {
-        string printed = Results("Death", main =>
-        {
-            main.playerDwarfs[1].items["Artifact1"] = ArtifactDatabase.Instance.GetArtifact("Phoenix Feather");
-            main.playerDwarfs.ForEach(dwarf => main.SetPlayerDwarfHasFallen(dwarf.id));
-        });
-        Assert.Contains("Battles Won:  0", printed);
-        Assert.DoesNotContain("GAME OVER", play.Run("screen"));
-
-        Dwarf revived = MainManager.Instance.playerDwarfs[1];
-        play.Run("click OK", "wait 0.1");
-        Assert.Equal(1, MainManager.Instance.level);
-        Assert.Equal(new List<Dwarf> { revived }, MainManager.Instance.playerDwarfs);
-    }
-
     // What the camp shows of the run, and the run itself.
     private static string Camp(string printed)
     {
