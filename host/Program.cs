@@ -17,7 +17,8 @@ public static class Program
 
         Player player = new Player(Console.Out);
         Game.Start(scene);
-        player.Run("wait 0.1");
+        // The player takes a moment before the first command (the battle announces its start only after 0.5 s).
+        player.Run("wait 1");
         string line;
         while (!player.quit && (line = input.ReadLine()) != null)
         {

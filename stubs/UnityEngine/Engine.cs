@@ -1,10 +1,10 @@
 // Stand-in for Unity (not the engine): the player loop, object lifecycle, Instantiate, Destroy and coroutines.
 // Host-facing members (not Unity API):
-//   Engine.Frame()                 one frame of 0.02 s: pending Starts, FixedUpdate, physics step (collision and
-//                                  trigger messages), Update, coroutines, LateUpdate, Destroy timers, end-of-frame
-//                                  destroys, pending scene loads/unloads; then Time.time += 0.02 and keys clear.
-//                                  Destroy(obj) and SceneManager loads/unloads called between frames (host clicks)
-//                                  are done at the end of the next Frame(), like those called inside a frame.
+//   Engine.Frame()                 one frame of 0.02 s: scene loads/unloads asked for before it, pending Starts,
+//                                  FixedUpdate, physics step (collision and trigger messages), Update, coroutines,
+//                                  LateUpdate, Destroy timers, end-of-frame destroys; then Time.time += 0.02 and keys
+//                                  clear. Destroy(obj) called between frames (host clicks) is done at the end of the
+//                                  next Frame(), like one called inside a frame.
 //   Engine.Build(Action build)     runs build with Awake deferred: components created inside get Awake, in creation
 //                                  order, after build returns (if active in the hierarchy and not a prefab asset).
 //   Engine.NewPrefab(string name)  a root GameObject that is a prefab asset: it and all parented under it get no
@@ -73,6 +73,12 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // Scene loads and unloads asked for during the last frame (or between frames) happen as this one begins.
+            while (SceneManager.pending.Count > 0)
+            {
+                SceneManager.RunNext();
+                Flush();
+            }
             StartPending();
             Broadcast("FixedUpdate");
             StartPending();
@@ -298,12 +304,11 @@ namespace UnityEngine
         // End of frame: queued destroys, then pending scene operations, until nothing is left.
         static void Flush()
         {
-            while (destroyQueue.Count > 0 || SceneManager.pending.Count > 0)
+            while (destroyQueue.Count > 0)
             {
                 List<Object> queued = destroyQueue.ToList();
                 destroyQueue.Clear();
                 foreach (Object o in queued) DestroyNow(o);
-                if (destroyQueue.Count == 0 && SceneManager.pending.Count > 0) SceneManager.RunNext();
             }
             all.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
