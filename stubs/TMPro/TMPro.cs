@@ -1,5 +1,4 @@
-// Stand-in for Unity (not the engine): TextMeshPro texts (state only; the host prints them), and the namespace
-// FullSerializer, which scripts name in a using directive but don't use.
+// Stand-in for Unity (not the engine): TextMeshPro texts (state only; the host prints them).
 using UnityEngine;
 
 namespace TMPro
@@ -19,9 +18,4 @@ namespace TMPro
     {
         public int sortingOrder;
     }
-}
-
-namespace FullSerializer
-{
-    internal class Unused { }
 }
