@@ -197,7 +197,7 @@ public class DwarfHelpers : MonoBehaviour
 			{"Crit Chance", 15 + GetValue(specialStats, "critChance")},
 			{"Crit Damage", 150 + GetValue(specialStats, "critDamage")},
 			{"Dodge Chance", dodgeChance},
-			{"Life Regen", (int)(10 * stats["Stamina"] * GetValue(specialStats, "lifeRegenPerc") / 1000f)},
+			{"Life Regen", (int)(GetMaxHP(dwarf) * GetValue(specialStats, "lifeRegenPerc") / 1000f)},
 			{"Attack Speed", stats["AttackSpeed"] + stats["Dexterity"]},
 			{"Bleed Chance", GetValue(specialStats, "chanceToBleed")},
 			{"Poison Chance", GetValue(specialStats, "chanceToPoison")}
