@@ -108,7 +108,7 @@ public class BattleTests
         int gold = 0;
         string printed = ToWar(main =>
         {
-            main.enemyOrcs = Orcs(30, "War Orc", "War Orc");
+            main.enemyOrcs = Orcs(40, "Black Mage Orc", "Thunder Shaman Orc");
             gold = main.gold;
         });
         printed += Fight(new List<Item>(), new List<int>());
