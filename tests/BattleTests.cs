@@ -124,6 +124,38 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnOrcChargingInRightAfterItsBlowIsPartedAndTheBattleEnds()
+    {
+        ToWar(main =>
+        {
+            main.playerDwarfs.RemoveRange(1, 2);
+            main.enemyOrcs = Orcs(1, "Spear Orc");
+        });
+        DwarfCombat[] fighters = Object.FindObjectsOfType<DwarfCombat>();
+        DwarfCombat dwarf = fighters.Single(f => f.isPlayer), orc = fighters.Single(f => !f.isPlayer);
+        Rigidbody2D dwarfBody = dwarf.GetComponent<Rigidbody2D>(), orcBody = orc.GetComponent<Rigidbody2D>();
+
+        // The orc charges faster than the dwarf's blow can knock it back; their contact begins within the contact
+        // offset, before the two boxes (0.3 wide) overlap.
+        orcBody.velocity = new Vector2(-3, 0);
+        orc.transform.position = dwarf.transform.position + new Vector3(0.305f + (3 + dwarfBody.velocity.x) * Time.fixedDeltaTime, 0);
+        Fight(new List<Item>(), new List<int>());
+    }
+
+    [Fact]
+    public void BothSidesFallingTogetherEndTheBattleOnce()
+    {
+        var (dwarfs, orc) = Standoff();
+        int gold = MainManager.Instance.gold;
+        foreach (DwarfCombat dwarf in dwarfs) dwarf.ReceiveDamage(Blow(orc, 10000));
+        orc.ReceiveDamage(Blow(dwarfs[0], 10000));
+        Fight(new List<Item>(), new List<int>());
+
+        Assert.Equal(gold + orc.dwarfStats.bounty, MainManager.Instance.gold);
+        Assert.Equal(3, Object.FindObjectsOfType<DwarfItem>().Length);
+    }
+
+    [Fact]
     public void SettingsShowBarsInsteadOfIndicatorsAndNoCritsOrAllDamageNumbers()
     {
         foreach (int showDmg in new[] { 0, 1, 2 })

@@ -1,10 +1,12 @@
 // Stand-in for Unity (not the engine): plain 2D physics with axis-aligned boxes (rotation and scale are ignored).
 // Each frame's step: velocities get gravity x gravityScale and the forces added since the last step (force/mass x dt;
 // not for kinematic bodies), bodies move; then every pair of touching boxes whose layers collide (matrix set with
-// Physics2D.IgnoreLayerCollision; default all collide): solid pairs with a dynamic body are pushed apart along the
-// axis of least overlap (only dynamic bodies move, half each when both are) and lose their approaching velocity
-// (a common velocity by mass), and both get OnCollisionEnter2D once per new contact; a pair with a trigger (and a
-// rigidbody) gets OnTriggerEnter2D on both sides once per new overlap. Layers: fixed table in LayerMask.
+// Physics2D.IgnoreLayerCollision; default all collide): solid pairs with a dynamic body lose their approaching velocity
+// (a common velocity by mass) from the step their contact begins, within the contact offset before they overlap (as
+// Unity's speculative contacts do, so a blow's knockback in the next step parts them), are pushed apart along the
+// axis of least overlap (only dynamic bodies move, half each when both are), and both get OnCollisionEnter2D once
+// per new contact; a pair with a trigger (and a rigidbody) gets OnTriggerEnter2D on both sides once per new overlap.
+// Layers: fixed table in LayerMask.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -178,7 +180,7 @@ namespace UnityEngine
                         Engine.SendToObject(b.gameObject, "OnTriggerEnter2D", a);
                         continue;
                     }
-                    if (ox > 0 && oy > 0) Separate(ra, rb, ox < oy, ox < oy ? ox : oy, ox < oy ? bb.center.x - ba.center.x : bb.center.y - ba.center.y);
+                    Separate(ra, rb, ox < oy, MathF.Max(0, MathF.Min(ox, oy)), ox < oy ? bb.center.x - ba.center.x : bb.center.y - ba.center.y);
                     if (!isNew) continue;
                     Vector2 point = new Vector2((MathF.Max(ba.min.x, bb.min.x) + MathF.Min(ba.max.x, bb.max.x)) / 2,
                         (MathF.Max(ba.min.y, bb.min.y) + MathF.Min(ba.max.y, bb.max.y)) / 2);

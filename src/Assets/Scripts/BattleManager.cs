@@ -19,6 +19,7 @@ public class BattleManager : MonoBehaviour
     private bool _suddenDeath;
     private int _itemCounter;
     private bool _displayAnnouncement;
+    private bool _battleOver;
 
     private void Awake()
     {
@@ -48,6 +49,9 @@ public class BattleManager : MonoBehaviour
 
     public void BattleOver(bool isPlayer)
     {
+        // both teams can fall in the same frame, but the battle ends once
+        if (_battleOver) return;
+        _battleOver = true;
         var battleDuration = Time.time - _battleTime;
         Debug.Log("Battle duration: " + battleDuration);
         MainManager.Instance.gold += managerEnemy.totalBounty;
