@@ -108,7 +108,9 @@ public class CoreTests
             Dwarf orc = enemies.GetRandomOrcForLevel(1);
             Assert.Equal(Dwarf.Race.Orc, orc.race);
             Assert.NotEqual("Buckler Orc", orc.name);
-            Assert.InRange(enemies.GetNumUniqueEnemies(1, 0), 1, 3);
+            // A first battle holds one orc; squads of a kind grow from level 2, kinds up to three from level 3.
+            Assert.Equal(new[] { 1, 1 }, new[] { enemies.GetNumUniqueEnemies(1, 0), enemies.GetMaxSquadNum(1, 0, orc.id) });
+            Assert.InRange(enemies.GetNumUniqueEnemies(2, 0), 1, 2);
             Assert.InRange(enemies.GetNumUniqueEnemies(30, 3), 2, 3);
         }
         Assert.True(enemies.GetRandomOrcForLevel(40).stats["Stamina"] > enemies.GetRandomOrcForLevel(1).stats["Stamina"]);

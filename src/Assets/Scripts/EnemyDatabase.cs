@@ -107,14 +107,14 @@ public class EnemyDatabase : MonoBehaviour
 		stats["Weight"] = Random.Range(100, 250);
 	}
 
-	// elite battles show the elite and the shaman and at most one more kind
+	// elite battles show the elite and the shaman and at most one more kind; the first battles hold one kind, then two
 	public int GetNumUniqueEnemies(int level, int eliteLevel)
 	{
 		if (eliteLevel > 0)
 		{
 			return Random.Range(2, 4);
 		}
-		return Random.Range(1, 4);
+		return Random.Range(1, Mathf.Min(3, level) + 1);
 	}
 
 	public int GetMaxSquadNum(int level, int eliteLevel, int orcId)
@@ -123,7 +123,8 @@ public class EnemyDatabase : MonoBehaviour
 		{
 			return 1;
 		}
-		return Mathf.Min(6, 1 + level / 10 + Random.Range(0, 2));
+		// one of each kind at level 1, so that three fresh recruits can win their first battle
+		return Mathf.Min(6, 1 + level / 10 + Random.Range(0, Mathf.Min(2, level)));
 	}
 
 	private Dictionary<string, int> CreateStats(int stamina, int wisdom, int intelligence, int strength, int dexterity)
