@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class Player
@@ -43,7 +44,7 @@ public class Player
         {
             case "click": Click(Find(argument)); break;
             case "hover": Hover(Find(argument)); break;
-            case "leave": Send<IPointerExitHandler>(Find(argument), h => h.OnPointerExit(new PointerEventData())); break;
+            case "leave": Leave(Find(argument)); break;
             case "type": Type(argument); break;
             case "key": Input.Press(Enum.Parse<KeyCode>(argument)); break;
             case "wait": Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); return;
@@ -62,12 +63,15 @@ public class Player
     }
 
     // The active object with that name, or that path of names ("Parent/Child"); "#N" picks the Nth of the same name.
+    // Only the scene loaded last and the objects kept across loads are in reach: an open scene covers those beneath.
     public static GameObject Find(string path)
     {
         string[] numbered = path.Split('#');
         int skip = numbered.Length > 1 ? int.Parse(numbered[1]) - 1 : 0;
         string[] names = numbered[0].Split('/');
-        foreach (GameObject gameObject in Engine.Objects.Where(o => o.activeInHierarchy && o.name == names[^1]))
+        int[] reach = { SceneManager.loaded[^1], SceneManager.DontDestroyOnLoadIndex };
+        foreach (GameObject gameObject in Engine.Objects.Where(o => o.activeInHierarchy && o.name == names[^1]
+            && reach.Contains(o.transform.root.gameObject.scene)))
         {
             Transform parent = gameObject.transform.parent;
             int i = names.Length - 2;
@@ -83,14 +87,22 @@ public class Player
 
     private static void Send<T>(GameObject target, Action<T> send)
     {
-        foreach (T handler in target.GetComponents<T>()) send(handler);
+        foreach (T handler in target.GetComponents<T>()) Handle(() => send(handler));
+    }
+
+    // Hands an event to a script as Unity's event system does: an exception is printed to the console and the game
+    // goes on.
+    private static void Handle(Action handler)
+    {
+        try { handler(); }
+        catch (Exception exception) { Debug.LogException(exception); }
     }
 
     private static void Click(GameObject target)
     {
         Input.mousePosition = target.transform.position;
         Button button = target.GetComponent<Button>();
-        if (button != null) button.onClick.Invoke();
+        if (button != null) Handle(button.onClick.Invoke);
         Send<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData()));
     }
 
@@ -100,11 +112,19 @@ public class Player
         Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(new PointerEventData()));
     }
 
+    // The pointer moves off the object, away from everything.
+    private static void Leave(GameObject target)
+    {
+        Input.mousePosition = new Vector3(-10000, -10000);
+        Send<IPointerExitHandler>(target, h => h.OnPointerExit(new PointerEventData()));
+    }
+
     // Types the text into the input field and confirms it.
     private static void Type(string argument)
     {
         string[] words = argument.Split(' ', 2);
-        Find(words[0]).GetComponent<InputField>().EndEdit(words.Length > 1 ? words[1] : "");
+        InputField field = Find(words[0]).GetComponent<InputField>();
+        Handle(() => field.EndEdit(words.Length > 1 ? words[1] : ""));
     }
 
     private void Wait(float seconds)

@@ -265,13 +265,18 @@ public class CampTests : System.IDisposable
         play.Run("leave Item" + i, "hover Gold");
         Assert.Null(GameObject.Find("Tooltip"));
 
-        i = Offer(Recruit);
-        Assert.Contains("[TooltipDwarfText] " + Option(i).uIRecruit.dwarf.name + " - LVL 1", play.Run("hover Recruit" + i));
-
         i = Offer(Battle);
         Dwarf orc = Option(i).uIEnemys[0].dwarf;
         string printed = play.Run("hover Option" + i + "/Orc" + i + "(Clone)");
         Assert.Contains("[TooltipEnemyText] " + orc.name + "\nBounty: " + orc.bounty, printed);
+
+        i = Offer(Recruit);
+        Assert.Contains("[TooltipDwarfText] " + Option(i).uIRecruit.dwarf.name + " - LVL 1", play.Run("hover Recruit" + i));
+
+        // A dwarf's tooltip in the inventory, opened over the recruit's, compares with the item held.
+        Main.playerItems.Add(ItemDatabase.Instance.GetItemBase(5));   // Copper Helmet, +4 Stamina
+        printed = play.Run("key D", "wait 0.1", "click ItemSlot0", "hover DwarfSlot0");
+        Assert.Contains("Stamina: " + DwarfHelpers.Instance.GetTotalStats(Main.playerDwarfs[0])["Stamina"] + "  +4", printed);
     }
 
     [Fact]

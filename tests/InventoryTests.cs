@@ -41,6 +41,25 @@ public class InventoryTests : System.IDisposable
     }
 
     [Fact]
+    public void EquippingIsRefusedWhenWhatComesOffWouldNotFit()
+    {
+        List<Item> items = new List<Item> { Get("Warblade") };
+        for (int i = 0; i < 19; i++)
+        {
+            items.Add(Get("Copper Helmet"));
+        }
+        Dwarf dwarf = Main.playerDwarfs[0];
+        dwarf.GiveItem(Get("Wooden Shield"));
+        Open(items.ToArray());
+
+        // The two-handed sword would send back the knight's spear and shield: 21 items.
+        play.Run("click ItemSlot0", "click DwarfSlot0");
+        Assert.Equal("Wooden Shield", dwarf.items["Shield"].title);
+        Assert.Equal(items, Main.playerItems);
+        Assert.Same(items[0], Player.Find("SelectedItem").GetComponent<UIItem>().item);
+    }
+
+    [Fact]
     public void ArtifactsGoIntoBothSlotsSwapAndComeBackOut()
     {
         Item feather = ArtifactDatabase.Instance.GetArtifact("Phoenix Feather");
@@ -177,6 +196,12 @@ public class InventoryTests : System.IDisposable
         Assert.True(Main.userIsTyping);
         Assert.Contains("[DwarfName] Olaf the Stout", play.Run("click NewNameWindow/OK"));
         Assert.Equal("Olaf the Stout", dwarf.name);
+        Assert.False(Main.userIsTyping);
+
+        // A refused name leaves another dwarf as it was; Close ends a rename as Cancel does.
+        play.Run("click Close", "click DwarfSlot2/DetailsButton", "click Rename", "type NameInput Bob1", "click NewNameWindow/OK");
+        Assert.NotEqual("Olaf the Stout", Main.playerDwarfs[2].name);
+        play.Run("click Rename", "click Close");
         Assert.False(Main.userIsTyping);
     }
 

@@ -81,12 +81,12 @@ public static class InventoryScene
         details.detailsArtifact2 = Ui.Image("ItemArtifact2", view.transform).gameObject.AddComponent<DetailsSingleItem>();
         Ui.Button("InfoPrev", view.transform, "<", details.InfoPrev);
         Ui.Button("InfoNext", view.transform, ">", details.InfoNext);
-        Ui.Button("Close", view.transform, "X", () => view.SetActive(false));
 
         GameObject nameWindow = Ui.Object("NewNameWindow", view.transform);
         Ui.Object("NameInput", nameWindow.transform).AddComponent<InputField>().onEndEdit = details.ReadStringNameInput;
         Ui.Button("OK", nameWindow.transform, "OK", () => { details.NewNameOK(); nameWindow.SetActive(false); });
-        Ui.Button("Cancel", nameWindow.transform, "Cancel", () => { details.NewNameCancel(); nameWindow.SetActive(false); });
+        Button cancel = Ui.Button("Cancel", nameWindow.transform, "Cancel", () => { details.NewNameCancel(); nameWindow.SetActive(false); });
+        Ui.Button("Close", view.transform, "X", () => { cancel.onClick.Invoke(); view.SetActive(false); });
         nameWindow.SetActive(false);
         Ui.Button("Rename", view.transform, "Rename", () => { nameWindow.SetActive(true); details.OpenNewNameWindow(); });
     }

@@ -150,6 +150,7 @@ public class DetailsScript : MonoBehaviour
     public void OpenNewNameWindow()
     {
         MainManager.Instance.userIsTyping = true;
+        _dwarfNameNew = "";
     }
 
     // Jumps to the previous info site.

@@ -27,7 +27,7 @@ public class UIDwarf : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
         selectedDwarf = GameObject.Find("SelectedDwarf").GetComponentInChildren<UIDwarf>();
         uIInventory = GameObject.Find("InventoryPanel").GetComponent<UIInventory>();
         uIInventoryDwarf = GameObject.Find("CharacterPanel").GetComponent<UIInventoryDwarf>();
-        tooltip = GameObject.Find("TooltipDwarf").GetComponent<TooltipDwarf>();
+        tooltip = transform.root.Find("TooltipDwarf").GetComponent<TooltipDwarf>(); // the inventory's own, not the camp's
         details = GameObject.Find("Details").GetComponent<DetailsScript>();
     }
 
@@ -50,8 +50,14 @@ public class UIDwarf : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
             {
                 return;
             }
-            SoundManager.Instance.PlaySound("equip", true);
             Item item = selectedItem.item;
+            // What comes off must fit in the inventory, where the held item leaves a place (as SellArea refuses).
+            if (MainManager.Instance.playerItems.Count - 1 + new Dwarf(dwarf).GiveItem(new Item(item)).Count > 20)
+            {
+                Debug.Log("Not enough inventory space!");
+                return;
+            }
+            SoundManager.Instance.PlaySound("equip", true);
             MainManager.Instance.playerItems.Remove(item);
             selectedItem.UpdateItem(null);
             foreach (Item unequippedItem in dwarf.GiveItem(item))
