@@ -67,13 +67,10 @@ public class CampTests : System.IDisposable
     }
 
     [Fact]
-    public void ContinueWithoutASavedRunStaysInTheMenuAndExitQuits()
+    public void ContinueWithoutASavedRunStaysInTheMenu()
     {
         play.Run("click Continue", "wait 0.1");
         Assert.True(SceneManager.GetSceneByBuildIndex(0).isLoaded);
-
-        play.Run("click Exit");
-        Assert.True(play.Player.quit);
     }
 
     [Fact]

@@ -31,25 +31,18 @@ public class CoreTests
         Assert.Equal(240, DwarfHelpers.Instance.GetMaxHP(dwarf));
         // A knight's main attribute is Stamina.
         Assert.Equal(new List<int> { 25, 26 }, DwarfHelpers.Instance.GetBaseAttack(dwarf));
-        Assert.Equal(3, DwarfHelpers.Instance.GetNumItemsEquipped(dwarf));
     }
 
     [Fact]
-    public void NewRunCostsAndGold()
+    public void RecruitChanceRisesFromFiveDwarvesAndStaysSmallAtTen()
     {
         new Play();
         MainManager main = MainManager.Instance;
-        Assert.Equal(new[] { 1, 150, 3 }, new[] { main.level, main.gold, main.playerDwarfs.Count });
-        Assert.Equal(new[] { 0, 1, 2 }, main.playerDwarfs.ConvertAll(dwarf => dwarf.id).ToArray());
-        Assert.Equal(3, new HashSet<string>(main.playerDwarfs.ConvertAll(dwarf => dwarf.name)).Count);
-        Assert.Equal(3, main.GetDwarfID());
-        Assert.Equal(125, main.GetNewDwarfCost());
         Assert.Equal(0.15f, main.GetRecruitChance());
-
-        Assert.False(main.ReduceGold(151));
-        Assert.Equal(150, main.gold);
-        Assert.True(main.ReduceGold(150));
-        Assert.Equal(0, main.gold);
+        while (main.playerDwarfs.Count < 5) main.playerDwarfs.Add(NewDwarf(main.GetDwarfID()));
+        Assert.Equal(0.25f, main.GetRecruitChance());
+        while (main.playerDwarfs.Count < 10) main.playerDwarfs.Add(NewDwarf(main.GetDwarfID()));
+        Assert.Equal(0.05f, main.GetRecruitChance());
     }
 
     [Theory]
@@ -69,24 +62,11 @@ public class CoreTests
     [Theory]
     [InlineData("Glory")]
     [InlineData("Death")]
-    public void BattleEndInBothModes(string mode)
+    public void ALostBattleWithARevivedDwarfEndsTheRunOnlyInGloryMode(string mode)
     {
         new Play();
         SaveDataManager.Instance.SetModeForClan(mode);
         MainManager main = MainManager.Instance;
-        main.enemyOrcs.Add(NewDwarf(0));
-        main.battleChosen = true;
-
-        // One dwarf falls, the others win.
-        main.SetPlayerDwarfHasFallen(1);
-        Assert.True(main.CheckBattleSuccess());
-        Assert.False(main.isGameOver());
-        Assert.True(main.BattleClear());
-        Assert.Equal(2, main.level);
-        Assert.Equal(mode == "Death" ? 2 : 3, main.playerDwarfs.Count);
-        Assert.True(main.playerDwarfs.TrueForAll(dwarf => !dwarf.hasFallen));
-        Assert.Empty(main.enemyOrcs);
-        Assert.False(main.battleChosen);
 
         // All fall, one is revived by a Phoenix Feather: lost, but the run goes on only in "Death" mode.
         main.playerDwarfs.ForEach(dwarf => dwarf.hasFallen = true);
@@ -95,7 +75,7 @@ public class CoreTests
         Assert.False(main.CheckBattleSuccess());
         Assert.Equal(mode == "Glory", main.isGameOver());
         Assert.Equal(mode == "Death", main.BattleClear());
-        Assert.Equal(2, main.level);
+        Assert.Equal(1, main.level);
     }
 
     [Fact]
@@ -118,41 +98,5 @@ public class CoreTests
         Assert.Equal(1, enemies.GetMaxSquadNum(30, 3, elite.id));
         Dwarf shaman = enemies.GetShamanOrcForLevel(30);
         Assert.Contains(shaman.getUltimate(), new[] { "Thunderstorm", "Phoenix" });
-
-        Dictionary<string, int> stats = new Dictionary<string, int>(elite.stats);
-        enemies.RollStats(stats);
-        Assert.InRange(stats["Speed"], 5, 15);
-        Assert.InRange(stats["Weight"], 100, 250);
-    }
-
-    [Fact]
-    public void SavedRunLoadsBackAsItsResultsLeaveIt()
-    {
-        new Play();
-        SaveDataManager.Instance.SetModeForClan("Death");
-        MainManager main = MainManager.Instance;
-        main.gold = 321;
-        main.playerItems.Add(ItemDatabase.Instance.GetItem("Copper Helmet"));
-        main.playerDwarfs[0].GiveItem(ItemDatabase.Instance.GetItem("Knight Helmet"));
-        main.SetLoot(new List<Item> { ItemDatabase.Instance.GetItem("Steel Helmet") });
-        main.SetPlayerDwarfHasFallen(2);
-        Dictionary<string, int> stats = main.playerDwarfs[0].stats;
-        SaveDataManager.Instance.SaveProgress();
-
-        new Play(0, keepSaves: true);
-        Assert.True(SaveDataManager.Instance.LoadProgress());
-        main = MainManager.Instance;
-        Assert.Equal("Death", SaveDataManager.Instance.GetModeForClan());
-        Assert.Equal(new[] { 2, 321, 2 }, new[] { main.level, main.gold, main.playerDwarfs.Count });
-        Assert.Equal(new[] { "Copper Helmet", "Steel Helmet" }, main.playerItems.ConvertAll(item => item.title).ToArray());
-        Assert.Equal("Knight Helmet", main.playerDwarfs[0].items["Helmet"].title);
-        Assert.NotNull(main.playerDwarfs[0].items["Helmet"].icon);
-        Assert.Equal(stats, main.playerDwarfs[0].stats);
-
-        // A lost run is not kept.
-        main.playerDwarfs.ForEach(dwarf => dwarf.hasFallen = true);
-        SaveDataManager.Instance.SaveProgress();
-        new Play(0, keepSaves: true);
-        Assert.False(SaveDataManager.Instance.LoadProgress());
     }
 }

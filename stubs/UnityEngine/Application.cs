@@ -21,7 +21,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 
         public static void LogException(Exception exception)
@@ -73,7 +72,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
         public static void SetInt(string key, int value) => Set(key, (long)value);
-        public static void SetFloat(string key, float value) => Set(key, (double)value);
         public static void SetString(string key, string value) => Set(key, value);
 
         public static void DeleteKey(string key)

@@ -191,8 +191,6 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value); }
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -264,8 +262,6 @@ namespace UnityEngine
     {
         public static ScriptableObject CreateInstance(string className)
             => (ScriptableObject)Activator.CreateInstance(typeof(ScriptableObject).Assembly.GetTypes().First(t => t.Name == className));
-
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T));
     }
 
     public sealed class Coroutine

@@ -57,10 +57,6 @@ namespace UnityEngine
         internal ContactPoint2D contact;
 
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
 
         public ContactPoint2D GetContact(int index) => contact;
     }
@@ -68,10 +64,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-
-        public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -80,7 +73,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         {
-            { "Default", 0 }, { "UI", 5 }, { "Player", 8 }, { "Enemy", 9 }, { "ArrowPlayer", 10 }, { "ArrowEnemy", 11 },
+            { "Default", 0 }, { "Player", 8 }, { "Enemy", 9 }, { "ArrowPlayer", 10 }, { "ArrowEnemy", 11 },
             { "HealEnemy", 12 }, { "IgnoreCollision", 13 },
         };
 
@@ -119,7 +112,7 @@ namespace UnityEngine
                 float t0 = 0f, t1 = distance;
                 if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref t0, ref t1) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref t0, ref t1)) continue;
                 if (best.collider == null || t0 < best.distance)
-                    best = new RaycastHit2D { collider = c, distance = t0, point = origin + d * t0 };
+                    best = new RaycastHit2D { collider = c, distance = t0 };
             }
             return best;
         }
@@ -192,7 +185,7 @@ namespace UnityEngine
 
         static void Notify(Collider2D self, Collider2D other, Vector2 point, Rigidbody2D body)
         {
-            var collision = new Collision2D { collider = other, otherCollider = self, contact = new ContactPoint2D { point = point } };
+            var collision = new Collision2D { collider = other, contact = new ContactPoint2D { point = point } };
             Engine.SendToObject(self.gameObject, "OnCollisionEnter2D", collision);
             if (body != null && body.gameObject != self.gameObject) Engine.SendToObject(body.gameObject, "OnCollisionEnter2D", collision);
         }

@@ -34,7 +34,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material material;
         public int sortingLayerID;
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
@@ -169,8 +168,6 @@ namespace UnityEngine
             playing = true;
             startTime = Time.time;
         }
-
-        public void Stop() => playing = false;
 
         public void PlayOneShot(AudioClip clip, float volumeScale) { } // no sound device: nothing to do
     }
