@@ -50,7 +50,8 @@ public class ResultsTests
     {
         string printed = Results("Glory", main =>
         {
-            // The first dwarf fell holding a Phoenix Feather and drank the Bock Beer, the third fell.
+            // The first dwarf fell holding two Phoenix Feathers and drank the Bock Beer, the third fell.
+            main.playerDwarfs[0].items["Artifact1"] = ArtifactDatabase.Instance.GetArtifact("Phoenix Feather");
             main.playerDwarfs[0].items["Artifact2"] = ArtifactDatabase.Instance.GetArtifact("Phoenix Feather");
             main.battleStats[0].Add("bockBeerUsed", 1);
             main.SetPlayerDwarfHasFallen(0);
@@ -67,7 +68,9 @@ public class ResultsTests
         List<Dwarf> dwarfs = MainManager.Instance.playerDwarfs;
         Assert.Equal(new[] { 1, 2, 1 }, dwarfs.Select(dwarf => dwarf.level));
         Assert.True(dwarfs[0].wasRevived);
-        Assert.Null(dwarfs[0].items["Artifact2"]);
+        // One revive uses up one feather.
+        Assert.Null(dwarfs[0].items["Artifact1"]);
+        Assert.Equal("Phoenix Feather", dwarfs[0].items["Artifact2"].title);
 
         DwarfItem[] panels = UnityEngine.Object.FindObjectsOfType<DwarfItem>();
         Assert.Equal(new[] { "strong_beer", "phoenix_feather" }, new[] { panels[0].artifactImage1.sprite.name, panels[0].artifactImage2.sprite.name });
@@ -110,7 +113,12 @@ public class ResultsTests
     [InlineData("Death", 2)]
     public void OkAfterAWonBattleGoesToTheCampOneBattleFurtherWithTheLoot(string mode, int dwarfs)
     {
-        Results(mode, main => main.SetPlayerDwarfHasFallen(2));
+        GoldCounter firstCamp = null;
+        Results(mode, main =>
+        {
+            firstCamp = UnityEngine.Object.FindObjectsOfType<GoldCounter>().Single();
+            main.SetPlayerDwarfHasFallen(2);
+        });
         MainManager main = MainManager.Instance;
         List<Item> loot = new List<Item>(main.loot);
 
@@ -123,6 +131,10 @@ public class ResultsTests
         // The fallen stands up again in "Glory" mode and is gone for good in "Death" mode.
         Assert.Equal(dwarfs, main.playerDwarfs.Count);
         Assert.DoesNotContain(main.playerDwarfs, dwarf => dwarf.hasFallen);
+
+        // Closing the inventory updates the new camp's counter only: the first camp's went with its scene.
+        play.Run("key D", "wait 0.1", "key D", "wait 0.1");
+        Assert.Equal("Gold: 150", firstCamp.goldText.text);
     }
 
     [Fact]

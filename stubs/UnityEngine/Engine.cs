@@ -2,9 +2,10 @@
 // Host-facing members (not Unity API):
 //   Engine.Frame()                 one frame of 0.02 s: scene loads/unloads asked for before it, pending Starts,
 //                                  FixedUpdate, physics step (collision and trigger messages), Update, coroutines,
-//                                  LateUpdate, Destroy timers, end-of-frame destroys; then Time.time += 0.02 and keys
-//                                  clear. Destroy(obj) called between frames (host clicks) is done at the end of the
-//                                  next Frame(), like one called inside a frame.
+//                                  LateUpdate, Destroy timers, end-of-frame destroys (OnDestroy to the scripts of an
+//                                  object that woke); then Time.time += 0.02 and keys clear. Destroy(obj) called
+//                                  between frames (host clicks) is done at the end of the next Frame(), like one
+//                                  called inside a frame.
 //   Engine.Build(Action build)     runs build with Awake deferred: components created inside get Awake, in creation
 //                                  order, after build returns (if active in the hierarchy and not a prefab asset).
 //   Engine.NewPrefab(string name)  a root GameObject that is a prefab asset: it and all parented under it get no
@@ -293,6 +294,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) if (b.awoken) Send(b, "OnDestroy");
                 foreach (Component c in go.components) c.destroyed = true;
                 go.transform._parent?.children.Remove(go.transform);
             }

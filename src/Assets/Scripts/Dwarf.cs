@@ -413,8 +413,7 @@ public class Dwarf
             wasRevived = true;
             items["Artifact1"] = null;
         }
-
-        if (items["Artifact2"] != null && items["Artifact2"].title == "Phoenix Feather")
+        else if (items["Artifact2"] != null && items["Artifact2"].title == "Phoenix Feather")
         {
             hasFallen = false;
             wasRevived = true;

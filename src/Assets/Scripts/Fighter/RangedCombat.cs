@@ -487,6 +487,9 @@ public class RangedCombat : ScriptableObject {
     }
     private void UseAvalanche() {
         DwarfCombat target = BattleManager.Instance.GetTeamManagerOpponent(isPlayer).FindFrontline();
+        if (target == null) {
+            return;
+        }
         _dwarfCombat.StartCoroutine(AvalancheRoutine(target.transform.position));
     }
     private IEnumerator AvalancheRoutine(Vector2 pos) {

@@ -156,7 +156,7 @@ public class MeleeCombat : ScriptableObject
             case "Execute":
                 _attackAudio.clip = _clip2h;
                 attackEffects.ultimate = "Execute";
-                attackEffects.debuffs.Add(StatusHandler.Debuff.Bleeding, new List<float> {1, 20});
+                attackEffects.debuffs[StatusHandler.Debuff.Bleeding] = new List<float> {1, 20};
                 _bodyAnimator.Execute(_dwarfStats.getAttackSpeed(_dwarfCombat.statusHandler));
                 break;
             case "Shieldwall":

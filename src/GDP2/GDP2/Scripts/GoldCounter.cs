@@ -20,6 +20,11 @@ public class GoldCounter : MonoBehaviour
         UpdateGoldCount();
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneUnloaded -= OnSceneUnloaded;
+    }
+
     void OnSceneUnloaded(Scene current)
     {
         UpdateGoldCount();
