@@ -121,6 +121,7 @@ public class DetailsScript : MonoBehaviour
     public void ReadStringNameInput(string newName)
     {
         bool isAlphaNumeric = new System.Text.RegularExpressions.Regex("^[a-zA-Z ]*$").IsMatch(newName);
+        _dwarfNameNew = "";
         if (isAlphaNumeric == true && newName.Length >= 3 && newName.Length <= 16)
         {
             _dwarfNameNew = newName;

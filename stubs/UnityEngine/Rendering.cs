@@ -11,6 +11,9 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
+
+        public Material() { }
+        public Material(Material source) { color = source.color; }
     }
 
     public class Sprite : Object

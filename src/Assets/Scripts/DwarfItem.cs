@@ -32,6 +32,7 @@ public class DwarfItem : MonoBehaviour
     public void UpdateDwarf(Dwarf dwarf)
     {
         this.dwarf = dwarf;
+        renderColor = Color.white;
 
         foreach (Image spriteImage in spriteImages)
         {
@@ -75,6 +76,8 @@ public class DwarfItem : MonoBehaviour
         }
 
         List<Sprite> artifactSprites = new List<Sprite>();
+        artifactImage1.gameObject.SetActive(false);
+        artifactImage2.gameObject.SetActive(false);
 
         if (battleStats.ContainsKey("bockBeerUsed"))
         {

@@ -38,6 +38,7 @@ public class DwarfOutfitter : MonoBehaviour
         this.dwarfData = dwarfData;
         Animator[] animatorParts = GetComponentsInChildren<Animator>();
         originalMaterial = GetComponentInChildren<SpriteRenderer>().material;
+        flashMaterial = new Material(flashMaterial);
         poisonEffectPS.GetComponent<ParticleSystemRenderer>().sortingLayerID = SortingLayer.NameToID("Char " + _drawingLayer);
         float randomAnimationTime = Random.Range(0.0f, 1.0f);
         

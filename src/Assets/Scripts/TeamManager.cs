@@ -115,7 +115,7 @@ public class TeamManager : MonoBehaviour
 			}
 			else
 			{
-				secondLowestHealthDwarf = FindLowestHealthAlly(false);
+				secondLowestHealthDwarf = FindSecondLowestHealthAlly(lowestHealthDwarf);
 			}
 		}
 

@@ -748,7 +748,7 @@ public class RangedCombat : ScriptableObject {
             target.statusHandler.ExtendBurning(5.0f);
             DamageAndEffectContainer container = new DamageAndEffectContainer();
             container.dmg = _dwarfStats.getUltimateAmount();
-            container.damageType = DamageAndEffectContainer.DamageType.Thunder;
+            container.damageType = DamageAndEffectContainer.DamageType.Fire;
             container.attacker = _dwarfCombat;
 
             target.ReceiveDamage(

@@ -235,7 +235,7 @@ public class MeleeCombat : ScriptableObject
         {
             axe.layer = LayerMask.NameToLayer("ArrowEnemy");
             axe.GetComponent<SpriteRenderer>().flipX = true;
-            axe.GetComponentInChildren<SpriteRenderer>().flipX = true;
+            axe.GetComponent<ThrowingAxeBehaviour>()._rendererThrowEffect.flipX = true;
         }
 
         axe.GetComponent<ThrowingAxeBehaviour>().combatOrigin = _dwarfCombat;

@@ -363,13 +363,13 @@ public class DwarfStats : MonoBehaviour
     }
     public float getAttackMelee()
     {
-        return strength + UnityEngine.Random.Range(weaponAttackMin, weaponAttackMax);
+        return strength + UnityEngine.Random.Range(weaponAttackMin, weaponAttackMax + 1);
     }
     public float getBaseAttackAmount()
     {
         if(baseAttackNumbers.Count > 1)
         {
-            return UnityEngine.Random.Range(baseAttackNumbers[0], baseAttackNumbers[1]);
+            return UnityEngine.Random.Range(baseAttackNumbers[0], baseAttackNumbers[1] + 1);
         }
         return baseAttackNumbers[0];
     }
@@ -385,7 +385,7 @@ public class DwarfStats : MonoBehaviour
         }
         else if(ultimateAttackNumbers.Count == 2)
         {
-            return UnityEngine.Random.Range(ultimateAttackNumbers[0], ultimateAttackNumbers[1]);
+            return UnityEngine.Random.Range(ultimateAttackNumbers[0], ultimateAttackNumbers[1] + 1);
         }
         return 0f;
     }

@@ -60,6 +60,7 @@ public class NumberPopup : MonoBehaviour
         moveYSpeed = Random.Range(0.4f, 0.8f);
         disappearTimer = DISAPPEAR_TIMER_MAX;
         textMesh.fontSize = 1f;
+        this.textColor = textColor;
         textMesh.color = textColor;
         sortingOrder++;
         textMesh.sortingOrder = sortingOrder;
