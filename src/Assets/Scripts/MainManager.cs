@@ -116,7 +116,7 @@ public class MainManager : MonoBehaviour
     // Artifacts are offered on the level after an elite battle.
     public bool IsArtifactEvent()
     {
-        return level % 10 == 1 || (level >= 80 && level % 5 == 1);
+        return level > 10 && (level % 10 == 1 || (level >= 80 && level % 5 == 1));
     }
 
     public int CountThieves()
