@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1 and 3 to 10: the main menu (scene 0), the camp (scene 3) and the guide (scene 6) as the start builds them.
+// The main menu (scene 0), the camp (scene 3) and the guide (scene 6) as the start builds them.
 public class CampTests : System.IDisposable
 {
     private const int Battle = 0, Buy = 1, Recruit = 2, Choose = 3;
@@ -12,7 +12,7 @@ public class CampTests : System.IDisposable
     private readonly Play play = new Play();
     private MainManager Main => MainManager.Instance;
 
-    // No script may throw while the jobs are played.
+    // No script may throw while the menu and the camp are played.
     public void Dispose()
     {
         Assert.Equal(0, UnityEngine.Engine.Exceptions);

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 11 to 16: the inventory (scene 2) as the start builds it, opened from the camp with D and played by clicks.
+// The inventory (scene 2) as the start builds it, opened from the camp with D and played by clicks.
 public class InventoryTests : System.IDisposable
 {
     private readonly Play play = new Play(3);
@@ -15,7 +15,7 @@ public class InventoryTests : System.IDisposable
         play.Run("key D", "wait 0.1");
     }
 
-    // No script may throw while the jobs are played.
+    // No script may throw while the inventory is played.
     public void Dispose()
     {
         Assert.Equal(0, UnityEngine.Engine.Exceptions);

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The results (scene 4) after a battle, the autosave and going on: jobs 2, 20, 21 and 22.
+// The results (scene 4) after a battle, the autosave and going on.
 public class ResultsTests
 {
     private Play play;
