@@ -27,8 +27,8 @@ public class TooltipBaseStats : MonoBehaviour
         {
             foreach (KeyValuePair<string, int> entry in dwarf.stats)
             {
-                int growth = entry.Value - dwarf.statsGrowth[entry.Key];
-                statText += entry.Key + ": " + growth;
+                int baseValue = entry.Value - dwarf.statsGrowth[entry.Key];
+                statText += entry.Key + ": " + baseValue;
                 // Show stat growth.
                 if(dwarf.statsGrowth[entry.Key] > 0)
                 {

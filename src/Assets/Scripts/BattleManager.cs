@@ -127,13 +127,13 @@ public class BattleManager : MonoBehaviour
     {
         if (managerPlayer != null && managerEnemy != null)
         {
-            var backline1 = managerPlayer.FindFrontline(false);
-            var backline2 = managerEnemy.FindFrontline(false);
+            var playerFrontline = managerPlayer.FindFrontline(false);
+            var enemyFrontline = managerEnemy.FindFrontline(false);
 
-            if (backline1 == null || backline2 == null) return;
+            if (playerFrontline == null || enemyFrontline == null) return;
 
-            var pos1 = backline1.transform.position.x;
-            var pos2 = backline2.transform.position.x;
+            var pos1 = playerFrontline.transform.position.x;
+            var pos2 = enemyFrontline.transform.position.x;
 
             if (pos1 > pos2 + 0.1f)
             {

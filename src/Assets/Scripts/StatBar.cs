@@ -19,11 +19,11 @@ public class StatBar : MonoBehaviour
 
         _renderer = transform.Find("Bar/BarSprite").GetComponent<SpriteRenderer>();
 
-        int totalDamageDealt = MainManager.Instance.totalBattleStats[statToDisplay];
+        int statTotal = MainManager.Instance.totalBattleStats[statToDisplay];
 
-        if (totalDamageDealt == 0) { totalDamageDealt = 1; }
+        if (statTotal == 0) { statTotal = 1; }
 
-        float scalepart = (1.0f * dwarfItem.battleStats[statToDisplay]) / totalDamageDealt;
+        float scalepart = (1.0f * dwarfItem.battleStats[statToDisplay]) / statTotal;
 
         _barScale.x = _maxValue * scalepart;
 

@@ -91,16 +91,16 @@ public class MeleeCombat : ScriptableObject
             }
             if (!_dwarfCombat.IsRanged())
             {
-                var missed = true;
+                var useAttack = true;
 
                 if(_dwarfCombat.statusHandler.HasBuff(StatusHandler.Buff.Drunk) && Random.Range(0f,1f) < 0.25)
                 {
-                    missed = false;
+                    useAttack = false;
                     attackEffects.dmg = 0;
                     _dwarfCombat.popupHandler.DisplayText(_dwarfCombat.transform.position, "miss", Color.red);
                 }
 
-                if (missed && _dwarfCombat.dwarfStats.isManaFull())
+                if (useAttack && _dwarfCombat.dwarfStats.isManaFull())
                 {
                     StartMeleeUltimatePrep();
                 }

@@ -92,14 +92,14 @@ public class RerollButton : MonoBehaviour
 
     public void UpdateRerollCosts()       //called after reroll button is pressed and first initial awake. Updates the cost value
     {
-        int tenlevels = Mathf.FloorToInt(MainManager.Instance.level / 5.0f);
-        if(tenlevels < 4) //Fast damping
+        int fiveLevels = Mathf.FloorToInt(MainManager.Instance.level / 5.0f);
+        if(fiveLevels < 4) //Fast damping
         {
-            _rerollCost = 15 + 5 * (tenlevels);
+            _rerollCost = 15 + 5 * (fiveLevels);
         }
         else    //Slow again
         {
-            _rerollCost = 30 + 10 * (tenlevels - 4);
+            _rerollCost = 30 + 10 * (fiveLevels - 4);
         }
         
 
