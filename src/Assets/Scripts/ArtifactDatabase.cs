@@ -92,7 +92,7 @@ public class ArtifactDatabase : MonoBehaviour
       minPower = 1.2f;
     }
     float roll = Random.Range(minPower, maxPower);
-    float r = 0.3f * 1f;
+    float r = 0.3f;
     int mult = 1;
     if (roll > r * 1)
     {

@@ -9,9 +9,7 @@ public class BGLoader : MonoBehaviour
     private void Start()
     {
         // for every 20 level a mountain pass will be loaded in a "valley"-stage (just bg change, enemies stay the same)
-        var newName = bgName;
-        if (Mathf.FloorToInt(MainManager.Instance.level / 20f) % 2 == 1) newName = bgName + "_mountain_pass";
-        bgName = newName;
+        if (Mathf.FloorToInt(MainManager.Instance.level / 20f) % 2 == 1) bgName += "_mountain_pass";
         GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/" + bgName);
         foreach (var sRend in GetComponentsInChildren<SpriteRenderer>())
             sRend.sprite = Resources.Load<Sprite>("Sprites/" + bgName);

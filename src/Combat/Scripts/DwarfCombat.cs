@@ -710,9 +710,7 @@ public class DwarfCombat : MonoBehaviour
 
     public bool RestoreMana(float amount)
     {   
-        var ultimateMoving = ultimateActiveTimer > 0;
-
-        if (ultimateMoving)
+        if (ultimateActiveTimer > 0)
         {
             return false;
         }

@@ -27,7 +27,7 @@ public class UIBuy : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (this.item != null)
         {
             spriteImage.color = Color.white;
-            itemCost.text = ItemDatabase.Instance.GetItemTotalCost(item).ToString() ?? "";
+            itemCost.text = ItemDatabase.Instance.GetItemTotalCost(item).ToString();
             spriteImage.sprite = this.item.icon;
 
             borderImage.color = ItemDatabase.Instance.GetRarityColor(item);

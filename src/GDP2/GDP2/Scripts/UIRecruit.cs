@@ -61,7 +61,7 @@ public class UIRecruit : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                 CheckSprite(spriteImage, "Shield");
 
                 recruitCost = MainManager.Instance.GetNewDwarfCost();
-                recruitCostText.text = recruitCost.ToString() ?? "";
+                recruitCostText.text = recruitCost.ToString();
             }
         }
     }

@@ -15,7 +15,7 @@ public class HealthBar : MonoBehaviour
         _maxValue = _barScale.y;
         _renderer = transform.Find("Bar/BarSprite").GetComponent<SpriteRenderer>();
         Vector2 currentPosition = transform.position;
-        currentPosition.y = 0f - 1f;
+        currentPosition.y = -1f;
         transform.position = currentPosition;
     }
     private void Update() 
