@@ -95,12 +95,10 @@ public class TeamManager : MonoBehaviour
 	public void HealingRain(DwarfCombat healerDwarf)
 	{
 		// Find lowest health dwarf that is burning first
-		bool firstArrowHealUsed = false;
 		DwarfCombat lowestHealthDwarf = FindLowestHealthAlly(true);
 		if (lowestHealthDwarf == null)
 		{
 			// If no dwarf is burning, find lowest health dwarf
-			firstArrowHealUsed = true;
 			lowestHealthDwarf = FindLowestHealthAlly(false);
 		}
 		lowestHealthDwarf.HealingRain(healerDwarf);
@@ -109,14 +107,7 @@ public class TeamManager : MonoBehaviour
         DwarfCombat secondLowestHealthDwarf = FindLowestHealthAlly(true);
 		if (secondLowestHealthDwarf == null)
 		{
-			if (firstArrowHealUsed)
-			{
-				secondLowestHealthDwarf = FindSecondLowestHealthAlly(lowestHealthDwarf);
-			}
-			else
-			{
-				secondLowestHealthDwarf = FindSecondLowestHealthAlly(lowestHealthDwarf);
-			}
+			secondLowestHealthDwarf = FindSecondLowestHealthAlly(lowestHealthDwarf);
 		}
 
 		if (secondLowestHealthDwarf != null)
